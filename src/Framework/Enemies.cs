@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Framework
+{
+	/// <summary>
+	/// Empty MonoBehaviour with no fields or methods of its own.
+	/// </summary>
+	public class Enemies : MonoBehaviour
+	{
+
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Framework
+{
+    /// <summary>
+    /// Marker type that GUIManager.GameOver picks out to show.
+    /// </summary>
+    public class GameOver : ToggleCanvas
+    {
+        public GameOver()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Framework {
+    /// <summary>
+    /// Plain projectile with the default behaviour.
+    /// </summary>
+    public class LaserProjectile : AbstractProjectile {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Framework
+{
+    /// <summary>
+    /// Has no fields or behaviour.
+    /// </summary>
+    public class Path
+    {
+        public Path()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Framework
+{
+	/// <summary>
+	/// Spawn tile; all its behaviour comes from AbstractTile.
+	/// </summary>
+	public class SpawnTile : AbstractTile
+	{
+	}
+}
