@@ -1,5 +1,5 @@
 using UnityEngine;
-using Piranha.PiranhaGameManager;
+using static Piranha.PiranhaGameManager;
 
 namespace Framework {
     public class BackgroundController : MonoBehaviour {

@@ -21,7 +21,7 @@ namespace Framework
 
         void Update()
         {
-            if (GameManager.InputAllowed == GameManager.TouchEvents.AllowInput && Input.GetKeyUp(KeyCode.R))
+            if (GameManager.InputAllowed == GameManager.InputAllowedEnum.ALL && Input.GetKeyUp(KeyCode.R))
             {
             }
 
@@ -29,7 +29,7 @@ namespace Framework
 
         void FixedUpdate()
         {
-            if (!baseUnit.IsDead() && GameManager.InputAllowed == GameManager.TouchEvents.AllowInput)
+            if (!baseUnit.IsDead() && GameManager.InputAllowed == GameManager.InputAllowedEnum.ALL)
             {
 
                 Vector2 newPos = new Vector2(transform.position.x, transform.position.y);
