@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Framework
 {
-    public abstract class BaseUnit : AbstractEffectableUnit, IDamageable, IHasDefense, IKillable
+    public abstract class BaseUnit : AbstractEffectableUnit, IDamageable, IHasDefense, IKillable, IMoves
     {
         public bool facingRight;
 
@@ -11,6 +11,7 @@ namespace Framework
         /// The max speed at which the unit can travel
         /// </summary>
         public float maxSpeed = 5;
+        protected float currentSpeed;
 
         /// <summary>
         /// The minimum rotation for when the unit dies
@@ -93,7 +94,6 @@ namespace Framework
             if (isDead)
                 return;
             UpdateHealthBar(damageReceived);
-            healthBar.UpdateHealthBar(damageReceived);
             hurting = true;
 
             // Passing Vector3.zero as hurtPosition means no knockback.
@@ -195,6 +195,16 @@ namespace Framework
         {
             // Clamps to at least MIN_MAX_SPEED, e.g. 0.2 becomes 0.5.
             this.maxSpeed = maxSpeed > MIN_MAX_SPEED ? maxSpeed : MIN_MAX_SPEED;
+        }
+
+        public float GetMoveSpeed()
+        {
+            return GetMaxSpeed();
+        }
+
+        public void SetCurrentSpeed(float speed)
+        {
+            this.currentSpeed = speed;
         }
     }
 }

@@ -150,6 +150,7 @@ namespace Framework
 
         public void StartNewLevel()
         {
+            Events.PostNotification(this, EventsManager.Events.OnNewGameStart);
             Events.PostNotification(this, EventsManager.Events.OnLevelStart);
             StartCoroutine(ReadySetStart());
         }

@@ -305,7 +305,7 @@ namespace Framework
             level[destinationTile.GetPositionOnGridX(), destinationTile.GetPositionOnGridY()] = destinationTile;
         }
 
-        public void SetTilePositionClosestToGivenPositionOnGrid(Vector3 tilePosition, Vector3 destinationPosition)
+        public void SetTilePositionClosestToGivenPositionOnGrid(ref Vector3 tilePosition, Vector3 destinationPosition)
         {
             // A destination more than 9000 units away on an axis leaves that axis at 0.
             float previousXDistance = 9000;

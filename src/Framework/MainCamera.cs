@@ -6,6 +6,7 @@ namespace Framework {
         private GameObject playerGO;
 
         public float distance = -10;
+        private int lastScreenWidth, lastScreenHeight;
 
         /// <summary>
         /// Throws if no object is tagged Player.
@@ -23,6 +24,13 @@ namespace Framework {
         public void FixedUpdate() {
             //Always sit in Player's X position, to avoid some issues when we bound revive location for camera in Y axis
             transform.position = new Vector3(playerGO.transform.position.x, transform.position.y, distance);
+
+            // Tells the camera-fitted sprites when the screen size changes, the first frame included.
+            if (Screen.width != lastScreenWidth || Screen.height != lastScreenHeight) {
+                lastScreenWidth = Screen.width;
+                lastScreenHeight = Screen.height;
+                GameManager.Events.PostNotification(GetComponent<Camera>(), EventsManager.Events.OnCameraResized);
+            }
         }
     }
 }

@@ -11,6 +11,8 @@ namespace Piranha
 		// Use this for initialization
 		public override void Start ()
 		{
+			PlaySound ();
+
 			transform.parent = GameObject.FindGameObjectWithTag("ScreenInvaders").transform;
 
 			// Placed one sprite height below the visible bottom so it enters from off-screen.

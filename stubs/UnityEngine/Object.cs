@@ -61,6 +61,12 @@ namespace UnityEngine
             return instanceId;
         }
 
+        /// <summary>Every live component of type T on an active object.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<T>(System.Linq.Enumerable.SelectMany(Host.objects.FindAll(o => o.activeInHierarchy), o => o.components)));
+        }
+
         public static Object Instantiate(Object original)
         {
             return Host.Clone(original, null, null);
