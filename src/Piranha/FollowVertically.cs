@@ -15,7 +15,6 @@ public class FollowVertically : MonoBehaviour {
     /// </summary>
     void Start()
     {
-        Framework.GameManager.Events.AddListener(this, Framework.EventsManager.Events.OnLevelStart);
         Framework.GameManager.Events.AddListener(this, Framework.EventsManager.Events.OnLevelComplete);
     }
 
@@ -26,7 +25,8 @@ public class FollowVertically : MonoBehaviour {
 
 
     /// <summary>
-    /// Registered as a listener in Start. Both handlers are left empty.
+    /// Both handlers are left empty. OnLevelStart is not registered: an event reaches every
+    /// component of the object, so it would start the giant's timer a second time.
     /// </summary>
     public void OnLevelStart()
     {

@@ -15,10 +15,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -90,11 +86,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return Alive().OfType<T>().FirstOrDefault();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return Alive().FirstOrDefault(type.IsInstanceOfType);
         }
 
         public Component[] GetComponents(Type type)
@@ -171,12 +162,6 @@ namespace UnityEngine
             set { base.name = value; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public Rigidbody2D rigidbody2D
         {
             get { return GetComponent<Rigidbody2D>(); }
@@ -190,11 +175,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return owner.GetComponents(type);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

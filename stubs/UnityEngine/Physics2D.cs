@@ -18,8 +18,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
-
         public virtual Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.zero); }

@@ -289,7 +289,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         R
     }

@@ -170,6 +170,7 @@ namespace Piranha.Tests
             Assert.True(RunUntil(() => Flow.GetGuppyEatenCount() == 5, 10));
 
             Assert.Equal(10, Count("[sound] play chomp_"));
+            Assert.Equal("IsBiting", Player.GetComponent<Animator>().trigger);
             Assert.Contains("Kanji", Banners());
             Assert.True(RunUntil(() => Flow.GameSpeed == 2, 10));
             Run("wait 0.02");
@@ -219,9 +220,14 @@ namespace Piranha.Tests
         [Fact]
         public void TheGiantClosesInBitesThreeTimesAndTheLevelReloads()
         {
-            Run("start", "wait 4");
+            Run("start", "wait 8.9");
+            Assert.Equal(0, Count("[sound] play ieeaaahhh"));
+            Run("wait 0.2");
+            Assert.Equal(1, Count("[sound] play ieeaaahhh"));
             Assert.True(RunUntil(() => Count("[sound] play nomNomNom") == 1, 60));
-            Assert.True(Bleed("SmallBleed").isPlaying);
+            Assert.True(Bleed("SmallBleed").isPlaying && Bleed("BleedExplosion").isPlaying);
+            Assert.Equal("IsBitten", Player.GetComponentsInChildren<Animator>()[1].trigger);
+            Assert.Equal("IsBiting", Giant.GetComponent<Animator>().trigger);
             Assert.True(RunUntil(() => Count("[sound] play nomNomNom") == 2, 60));
             Assert.True(Bleed("BigBleed").isPlaying);
             Assert.Equal(2, Count("[sound] play ahYaa"));
