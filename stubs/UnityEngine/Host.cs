@@ -412,7 +412,7 @@ namespace UnityEngine
                 bool engineType = type.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized || !(engineType || field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                    if (field.IsDefined(typeof(NonSerializedAttribute)) || !(engineType || field.IsPublic || field.IsDefined(typeof(SerializeField))))
                     {
                         continue;
                     }
