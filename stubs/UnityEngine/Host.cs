@@ -298,11 +298,7 @@ namespace UnityEngine
             }
             try
             {
-                object result = method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, method == withValue ? new[] { value } : null, null);
-                if (engineCallback && result is IEnumerator routine)
-                {
-                    target.StartCoroutine(routine);
-                }
+                method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, method == withValue ? new[] { value } : null, null);
             }
             catch (Exception e) when (engineCallback)
             {
