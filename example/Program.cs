@@ -48,11 +48,9 @@ namespace Example
             switch (command)
             {
                 case "start":
-                    Click<StartNewGame>();
-                    break;
+                    return Click<StartNewGame>();
                 case "quit":
-                    Click<QuitGame>();
-                    break;
+                    return Click<QuitGame>();
                 case "music":
                     GameManager.Instance.OnToggleMusic();
                     Host.RunFrame();
@@ -78,11 +76,17 @@ namespace Example
             return Status();
         }
 
-        /// <summary>Clicks the main menu's button that carries T.</summary>
-        static void Click<T>() where T : Component
+        /// <summary>Clicks the main menu's button that carries T, only while the menu is shown.</summary>
+        static string Click<T>() where T : Component
         {
-            GameObject.FindGameObjectWithTag("GUIManager").GetComponentsInChildren<T>()[0].GetComponent<Button>().onClick.Invoke();
+            T button = GameObject.FindGameObjectWithTag("GUIManager").GetComponentsInChildren<T>()[0];
+            if (!button.transform.parent.GetComponent<Canvas>().enabled)
+            {
+                return "the main menu is not open";
+            }
+            button.GetComponent<Button>().onClick.Invoke();
             Host.RunFrame();
+            return Status();
         }
 
         public static string Status()

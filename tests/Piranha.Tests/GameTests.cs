@@ -122,12 +122,13 @@ namespace Piranha.Tests
         public void StartShowsThePlayerRunsTheCountdownAndGivesControlsAfterFourSeconds()
         {
             GameObject.FindGameObjectWithTag("Spawn").transform.position = new Vector3(3, 1);
-            Run("start");
+            Run("start", "start");
             SpriteRenderer countdown = GameObject.FindGameObjectWithTag("ScreenInvaders").GetComponentInChildren<ReadySetSwim>().GetComponent<SpriteRenderer>();
 
             Assert.Equal(new Vector3(3, 1), Player.position);
             Assert.True(Player.GetComponent<SpriteRenderer>().enabled && Player.GetComponent<Collider2D>().enabled);
             Assert.Empty(Canvases());
+            Assert.Equal(new[] { "ReadySetSwim" }, Banners());
             Assert.False(countdown.enabled);
             Assert.Contains("[sound] play readySetSwim", output);
             Run("wait 1");
