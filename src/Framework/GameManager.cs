@@ -109,6 +109,7 @@ namespace Framework
             if (instance && instance.GetInstanceID() != this.GetInstanceID())
             {
                 DestroyImmediate(this.gameObject);
+                return;
             }
             else
             {
@@ -151,8 +152,8 @@ namespace Framework
         public void StartNewLevel()
         {
             Events.PostNotification(this, EventsManager.Events.OnNewGameStart);
+            // OnLevelStart, which this manager listens to, starts the countdown.
             Events.PostNotification(this, EventsManager.Events.OnLevelStart);
-            StartCoroutine(ReadySetStart());
         }
         
         IEnumerator ReadySetStart()

@@ -89,7 +89,7 @@ namespace Framework
 
 					if (healthBarBounds != null)
 					{
-						healthBarBounds.enabled = false;
+						healthBarBounds.enabled = true;
 					}
 
 					healthBar.material.color = Color.Lerp(Color.green, Color.red, 1 - (currentHealthPoints / maxHealthPoints));

@@ -10,7 +10,7 @@ namespace Framework {
         protected bool playSound = true;
 
         [SerializeField]
-        protected LayerMask whatIsEnemy = LayerMask.NameToLayer("Enemies");
+        protected LayerMask whatIsEnemy;
 
         [SerializeField] 
         protected Explosion explosion;
@@ -21,6 +21,7 @@ namespace Framework {
         protected List<IEffect> attackEffectsOnSplash;
 
         public void Awake() {
+            whatIsEnemy = 1 << LayerMask.NameToLayer("Enemies");
             attackEffectsOnSplash = new List<IEffect>();
             foreach (Object attackEffect in gameObject.GetComponents(typeof(IEffect))) {
                 // GetComponents already filters by IEffect; the extra check keeps the cast safe

@@ -336,6 +336,11 @@ namespace Piranha.Tests
             GameManager.Instance.SetInputAllowedFromInt(7);
             Assert.Equal(GameManager.InputAllowedEnum.ALL, GameManager.InputAllowed);
             Assert.Equal(Program.Commands, Program.Execute("swim"));
+
+            GameManager second = (GameManager)UnityEngine.Object.Instantiate(GameManager.Instance);
+            Host.RunFrame();
+            Assert.True(second == null);
+            GameManager.Events.PostNotification(null, EventsManager.Events.OnLevelComplete);
         }
     }
 }

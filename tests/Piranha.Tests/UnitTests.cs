@@ -43,6 +43,7 @@ namespace Piranha.Tests
                 bar = Scene.Object("Bar", parent: unit.transform).AddComponent<SpriteRenderer>();
                 bar.transform.localScale = new Vector3(2, 1, 1);
                 health.healthBar = bar;
+                health.healthBarBounds = Scene.Object("Bounds", parent: unit.transform).AddComponent<SpriteRenderer>();
                 unit.AddComponent<BoxCollider2D>();
                 unit.AddComponent<Rigidbody2D>().isKinematic = true;
             });
@@ -59,11 +60,11 @@ namespace Piranha.Tests
         public void HurtAndHealMoveTheSpriteBar()
         {
             LoadEnemy();
-            Assert.False(bar.enabled);
+            Assert.False(bar.enabled || health.healthBarBounds.enabled);
 
             enemy.Hurt(3);
             Assert.Equal(0.7f, Left(), 3);
-            Assert.True(bar.enabled);
+            Assert.True(bar.enabled && health.healthBarBounds.enabled);
             Assert.Equal(1.4f, bar.transform.localScale.x, 3);
             Assert.Equal(Color.Lerp(Color.green, Color.red, 0.3f).r, bar.material.color.r, 3);
             enemy.Heal(0.25f);
@@ -205,6 +206,7 @@ namespace Piranha.Tests
             bomb.AddComponent<Poison>();
             Splash splash = bomb.AddComponent<Splash>();
             Assert.Equal(2, ((List<IEffect>)Scene.Get(splash, "attackEffectsOnSplash")).Count);
+            Assert.Equal(1 << LayerMask.NameToLayer("Enemies"), ((LayerMask)Scene.Get(splash, "whatIsEnemy")).value);
 
             Explosion explosion = Scene.Object("Boom").AddComponent<Explosion>();
             explosion.AnimationDone();
