@@ -56,15 +56,17 @@ namespace Piranha
 		public void IncreaseGameSpeed ()
 		{
 			GameSpeed++;
-			// During an active rainbow boost the boosted speed is rebuilt from the new base, then
-			// the base speed is posted after it.
+			// During an active rainbow boost the boosted speed is rebuilt from the new base and
+			// posted; otherwise the base speed is posted.
 			if (tempGameSpeed > 0)
 			{
 				tempGameSpeed = GameSpeed * 1.5f;
 				GameManager.Events.PostNotification (tempGameSpeed, EventsManager.Events.OnSpeedChange);
 			}
-
-			GameManager.Events.PostNotification (GameSpeed, EventsManager.Events.OnSpeedChange);
+			else
+			{
+				GameManager.Events.PostNotification (GameSpeed, EventsManager.Events.OnSpeedChange);
+			}
 
 			AudioReference.AugmentMusicPitch ();
 		}

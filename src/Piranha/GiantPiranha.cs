@@ -81,9 +81,9 @@ namespace Piranha
         /// </summary>
         public void FixedUpdate()
         {
-            // When the value differs, the fish eases toward the target through Lerp with a
-            // fraction of fixedDeltaTime times GameSpeed. Otherwise it snaps straight to the
-            // player's x minus the distance.
+            // When the distance has changed since the last step, the fish takes one step toward the
+            // target through Lerp with a fraction of fixedDeltaTime times GameSpeed. Otherwise it
+            // snaps straight to the player's x minus the distance.
             if (this.lastDistance != this.distanceWithPlayer)
             {
                 Vector3 newPosition = this.transform.position;
@@ -94,7 +94,7 @@ namespace Piranha
                     newPosition,
                     Time.fixedDeltaTime * PiranhaGameManager.GameFlowController.GameSpeed);
 
-                this.lastDistance = this.transform.position.x;
+                this.lastDistance = this.distanceWithPlayer;
             }
             else
             {

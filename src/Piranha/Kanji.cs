@@ -37,7 +37,7 @@ namespace Piranha
 		public override void Update ()
 		{
 			if (attackGiantPiranha)
-				transform.position = Vector2.Lerp (transform.position, giantPiranha.position, Time.fixedDeltaTime*PiranhaGameManager.GameFlowController.GameSpeed);
+				transform.position = Vector2.Lerp (transform.position, giantPiranha.position, Time.deltaTime*PiranhaGameManager.GameFlowController.GameSpeed);
 		}
 
 		IEnumerator AttackGiantPiranha ()
@@ -51,6 +51,8 @@ namespace Piranha
 			if (col.GetComponent<GiantPiranha>())
 			{
 				col.GetComponent<GiantPiranha>().KanjiStrike();
+				// A glyph strikes once; the giant steps back and would otherwise be reached again.
+				GetComponent<Collider2D>().enabled = false;
 				// Destruction waits until both sounds are started, half a second apart.
 				StartCoroutine (PlaySounds ());
 			}

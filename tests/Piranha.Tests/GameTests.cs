@@ -192,6 +192,8 @@ namespace Piranha.Tests
             distance = Distance();
             Giant.EatGuppy(UnityEngine.Object.FindObjectsOfType<Guppy>()[0]);
             Assert.Equal(distance - 0.75f, Distance(), 3);
+            Run("wait 0.1");
+            Assert.Equal(Distance(), Player.position.x - Giant.transform.position.x, 2);
         }
 
         [Fact]
@@ -255,6 +257,7 @@ namespace Piranha.Tests
             Assert.True(RunUntil(() => Count("[sound] play itai") == 1, 0.52f));
             Run("wait 0.1");
             Assert.DoesNotContain("Kanji", Banners());
+            Assert.Equal(1, Count("[sound] play pouf"));
         }
 
         [Fact]
