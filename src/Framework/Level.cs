@@ -251,9 +251,7 @@ namespace Framework
 
         private AbstractTile InstantiateTile(AbstractTile objectToInstantiate, int cartX, int cartY, float unityPosX, float unityPosY, int unitLevel)
         {
-            float posX = unityPosX;
-            float posY = unityPosY;
-            AbstractTile tile = (AbstractTile)Instantiate(objectToInstantiate, new Vector3(posX, posY, 0), transform.rotation);
+            AbstractTile tile = (AbstractTile)Instantiate(objectToInstantiate, new Vector3(unityPosX, unityPosY, 0), transform.rotation);
             tile.SetPositionOnGridXY(cartX, cartY, true);
             // Parented to the level so ClearLevel and the tile counts find it.
             tile.transform.parent = transform;
@@ -355,8 +353,7 @@ namespace Framework
                     }
                 }
             }
-            Vector3 newPosition = new Vector3(posX, posY, tilePosition.z);
-            tilePosition = newPosition;
+            tilePosition = new Vector3(posX, posY, tilePosition.z);
         }
 
         public SerializedTileContainer GetSerializedLevel()

@@ -83,8 +83,7 @@ namespace Framework
 				}
 			}
 
-			Quaternion test = Quaternion.AngleAxis (oldAngle, Vector3.forward);
-			return test;
+			return Quaternion.AngleAxis (oldAngle, Vector3.forward);
 		}
 
 		static void RotateClockwise (ref float oldAngle, float targetAngle, float startAngle, float endAngle, float maximumRotateSpeed)
@@ -234,12 +233,11 @@ namespace Framework
 
 		public static int GetTimeLoggedOutInSeconds(DateTime lastLogin)
 		{
-			DateTime firstDate = lastLogin;
 			// Compared in UTC, so lastLogin should also be UTC or the result shifts by the local
 			// offset.
 			DateTime secondDate = DateTime.Now.ToUniversalTime();
 			
-			TimeSpan difference = secondDate.Subtract(firstDate);
+			TimeSpan difference = secondDate.Subtract(lastLogin);
 			return Util.ConvertDoubleToInt(difference.TotalSeconds);
 		}
 	

@@ -25,11 +25,11 @@ namespace Piranha
 
 			// Range with ints excludes the upper bound, so 0-3 picks one of four chomps evenly.
 			int randomNumber = Random.Range(0, 4);
-			if ((int) randomNumber == 0)
+			if (randomNumber == 0)
 				AudioReference.PlayChomp_1 (transform.position);
-			else if ((int) randomNumber == 1)
+			else if (randomNumber == 1)
 				AudioReference.PlayChomp_2 (transform.position);
-			else if ((int) randomNumber == 2)
+			else if (randomNumber == 2)
 				AudioReference.PlayChomp_3 (transform.position);
 			else 
 				AudioReference.PlayChomp_4 (transform.position);

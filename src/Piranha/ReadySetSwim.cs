@@ -17,7 +17,7 @@ namespace Piranha
 		public override void Start ()
 		{
 			// disable sprite at first then play first frame
-			((SpriteRenderer) GetComponent<SpriteRenderer>()).enabled = false;
+			GetComponent<SpriteRenderer>().enabled = false;
 
 			transform.parent = GameObject.FindGameObjectWithTag("ScreenInvaders").transform;
 
@@ -40,7 +40,7 @@ namespace Piranha
 
 			yield return new WaitForSeconds (1.0f);
 
-			((SpriteRenderer) GetComponent<SpriteRenderer>()).enabled = true;
+			GetComponent<SpriteRenderer>().enabled = true;
 
 			yield return new WaitForSeconds (1.0f);
 			GetComponent<SpriteRenderer>().sprite = set;
