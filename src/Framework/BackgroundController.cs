@@ -1,5 +1,4 @@
 using UnityEngine;
-using static Piranha.PiranhaGameManager;
 
 namespace Framework {
     public class BackgroundController : MonoBehaviour {

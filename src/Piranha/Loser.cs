@@ -35,8 +35,6 @@ namespace Piranha
 			// destroy.
 			GameManager.Events.ClearListeners ();
 
-			GameManager.Events.ClearListeners ();
-
 			yield return new WaitForSeconds (5f);
 
 			// Reloads the same level index, restarting the game from scratch.

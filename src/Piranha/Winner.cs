@@ -35,8 +35,6 @@ namespace Piranha
 			// banner.
 			GameManager.Events.ClearListeners ();
 
-			GameManager.Events.ClearListeners ();
-
 			yield return new WaitForSeconds (5f);
 
 			// Reloads the current level rather than advancing to another.
