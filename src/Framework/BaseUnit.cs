@@ -191,7 +191,7 @@ namespace Framework
             return this.maxSpeed;
         }
 
-        public void SetMaxSped(float maxSpeed)
+        public void SetMaxSpeed(float maxSpeed)
         {
             // Clamps to at least MIN_MAX_SPEED, e.g. 0.2 becomes 0.5.
             this.maxSpeed = maxSpeed > MIN_MAX_SPEED ? maxSpeed : MIN_MAX_SPEED;

@@ -15,11 +15,11 @@ namespace Framework {
                 if (!IsSameEffectAppliedMultipleTimes(effectableUnit.GetEffects())) {
                     ((IHasDefense) myEffectableUnit).SetCurrentDefense(((IHasDefense) myEffectableUnit).GetDefense() - defenseDown);
                     
-                    GameObject defenseDownEffectPrefab = (GameObject) Instantiate(defenseDownEffect, transform.position, transform.rotation);
+                    GameObject defenseDownEffectInstance = (GameObject) Instantiate(defenseDownEffect, transform.position, transform.rotation);
                     // The visual is parented to this effect, so it disappears when the effect is
                     // destroyed.
-                    defenseDownEffectPrefab.transform.parent = transform;
-                    defenseDownEffectPrefab.transform.position = transform.position;
+                    defenseDownEffectInstance.transform.parent = transform;
+                    defenseDownEffectInstance.transform.position = transform.position;
 
                     StartCoroutine(RemoveEffectAfterTime(myEffectableUnit));
                 }

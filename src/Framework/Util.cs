@@ -130,15 +130,15 @@ namespace Framework
 		// Moves an object to another object ... note Mathf uses radians! Not degrees!
 		public static Vector2 MoveTowards (Vector2 position, Vector2 target, float speed)
 		{
-			// Despite its name this holds degrees; the lines below convert back to radians.
-			float angleInRadians = Mathf.Atan2(target.y - position.y, target.x - position.x)*180/Mathf.PI;
+			// The lines below convert it back to radians.
+			float angleInDegrees = Mathf.Atan2(target.y - position.y, target.x - position.x)*180/Mathf.PI;
 
 			Vector2 movement = new Vector2(0, 0); 
 
 			// The result is a velocity of length speed toward target, e.g. speed 2 toward (3,4)
 			// from the origin gives (1.2, 1.6).
-			movement.x = Mathf.Cos ((angleInRadians*Mathf.PI)/180)*speed;
-			movement.y = Mathf.Sin ((angleInRadians*Mathf.PI)/180)*speed;
+			movement.x = Mathf.Cos ((angleInDegrees*Mathf.PI)/180)*speed;
+			movement.y = Mathf.Sin ((angleInDegrees*Mathf.PI)/180)*speed;
 
 			return movement;
 		}

@@ -117,9 +117,9 @@ namespace Piranha.Tests
             enemy.SetMaxDefense(0.5f);
             Assert.Equal(1, enemy.GetDefense());
             Assert.Equal(1, enemy.GetCurrentDefense());
-            enemy.SetMaxSped(0.2f);
+            enemy.SetMaxSpeed(0.2f);
             Assert.Equal(0.5f, enemy.GetMaxSpeed());
-            enemy.SetMaxSped(8);
+            enemy.SetMaxSpeed(8);
             Assert.Equal(8, enemy.GetMoveSpeed());
 
             enemy.Flip();
